@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+[System.Serializable]
+public class CameraOrientedMove : MonoBehaviour
+{
+  /// <summary>
+  /// The body is empty, so this has no per-frame effect.
+  /// </summary>
+  public void Update ()
+  {
+  }
+}

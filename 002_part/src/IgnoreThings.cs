@@ -1,0 +1,46 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class IgnoreThings : MonoBehaviour
+{
+	public IgnoreThings()
+	{
+	}
+	
+	public void Start()
+	{
+		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
+		IEnumerator enumerator;
+		int index = 0;
+		GameObject[] array = players;
+		for (int length = ((System.Array)array).Length; index < length; index = checked(index + 1))
+		{
+			// Players without a collider are skipped, and only Player-tagged objects that exist
+			// when Start runs are covered.
+			if (RuntimeServices.ToBool(array[index].collider))
+			{
+				object obj = GetComponentsInChildren(typeof(SphereCollider));
+				enumerator = ((IEnumerable)obj).GetEnumerator();
+				while (enumerator.MoveNext())
+				{
+					object o = enumerator.Current;
+					// The Ignore Raycast layer also keeps raycasts from hitting the spheres. With
+					// several players each sphere is set again, which leaves the same result.
+					int layer = LayerMask.NameToLayer("Ignore Raycast");
+					object obj2 = RuntimeServices.GetProperty(o, "gameObject");
+					RuntimeServices.SetProperty(obj2, "layer", layer);	
+					Physics.IgnoreCollision
+						((Collider)RuntimeServices.Coerce(o, typeof(Collider)), (Collider)RuntimeServices.Coerce(array[index].collider, typeof(Collider)));
+				}
+			}
+		}
+	}
+	
+	public void Main()
+	{
+	}
+}
