@@ -79,7 +79,8 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 	}
 
 	public void AlertCam(Transform tr){
-
+		alertDir = Quaternion.LookRotation(tr.position - transform.position);
+		SwitchMode(CamMode.Alert);
 	}
 	public void KickAngle(float x, float y, float z){
 		// Offsets add onto the current kick, so repeated kicks stack instead of replacing each
@@ -160,6 +161,7 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 		switch (currentMode) {
 			case CamMode.Default: DefaultCamera(); break; 
 			case CamMode.FreeMove: FreeMove(); break; 
+			case CamMode.Alert: transform.rotation = Quaternion.Slerp(transform.rotation, alertDir, Time.deltaTime * 8); break;
 		}
 
 		oldMode = currentMode;
@@ -186,6 +188,10 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 	
 #region Cutscene Camera
 	public void FreeMove(){
+		if (oldMode != CamMode.FreeMove){
+			FMovePos = transform.position;
+			FMoveRot = transform.rotation;
+		}
         float speed = 16f;
 		float sensitivity = 60f;
         // Holding ";" moves at a quarter of the 16 units per second.

@@ -596,7 +596,7 @@ public class PlayerScript : MonoBehaviour
     bool _doMuzzle1, _doMuzzle2;
 
     float nextReel = 0;
-    float reelTime;
+    public float reelTime;
     public Transform myRotatorObject;
     Quaternion currentModelRotation;
 
@@ -897,6 +897,28 @@ public class PlayerScript : MonoBehaviour
 
 
 
+        if (Input.GetButtonDown("Fire3"))
+        {
+            myCurrentWeaponIndex = (myCurrentWeaponIndex + 1) % myWeapons.Length;
+            EquipWeapon(myCurrentWeaponIndex);
+        }
+        Aiming = Input.GetButton("Fire2") && myCurrentWeapon != null && myCurrentWeapon.CanAim();
+        if (Aiming)
+        {
+            if (!_WasAiming)
+            {
+                myCurrentWeapon.StartAim();
+            }
+            animObj.animation.CrossFade(myCurrentWeapon.AimAnim(), 0.1f);
+            if (Input.GetButtonDown("Fire1"))
+            {
+                myCurrentWeapon.Fire();
+                animObj.animation.Rewind(myCurrentWeapon.ShootAnim());
+                animObj.animation.Play(myCurrentWeapon.ShootAnim());
+            }
+        }
+        _WasAiming = Aiming;
+
         if (held == Hold.POGO)
         {
             animObj.animation.CrossFade("pogo_jump", 0.1f);
@@ -1108,5 +1130,21 @@ public class PlayerScript : MonoBehaviour
         float rx = Screen.width / 800f;
         float ry = Screen.height / 600f;
         GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1));
+        if (BlinkCount > 0 && Time.realtimeSinceStartup >= NextBlinkToggle)
+        {
+            BlinkCount--;
+            NextBlinkToggle += blinkDuration;
+        }
+        if (myCurrentWeapon == null)
+            return;
+        if (BlinkCount % 2 == 0)
+        {
+            GUI.DrawTexture(new Rect(10, 10, 64, 64), myCurrentWeapon.HUDIcon());
+        }
+        if (Aiming)
+        {
+            GUI.DrawTexture(new Rect(384, 284, 32, 32), myCurrentWeapon.CrossHair());
+        }
+        myCurrentWeapon.DrawGUI();
     }
 }
