@@ -47,7 +47,7 @@ public static class Level
 		return anim;
 	}
 
-	public static MGSCamera Camera(Vector3 position)
+	public static MGSCamera Camera(Vector3 position, CameraShift shift = null)
 	{
 		var go = Make("Main Camera", position);
 		go.tag = "MainCamera";
@@ -59,6 +59,7 @@ public static class Level
 		cam.myText = Add<TextMesh>(go);
 		Add<DepthOfFieldEffect>(go);
 		cam.desiredText = "";
+		cam.myCameraShift = shift;
 		cam.defaultDistance = cam.distance = 10;
 		cam.thunderDuration = 0.2f;
 		cam.ScreenEdges = Tex("edges");

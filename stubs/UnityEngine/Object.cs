@@ -264,6 +264,7 @@ namespace UnityEngine
 		internal IEnumerable<Transform> Tree() { return new[] { this }.Concat(children.ToArray().SelectMany(c => c.Tree())); }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		public int childCount { get { return children.Count; } }
+		public Transform GetChild(int index) { return children[index]; }
 
 		/// <summary>A child by name, or by a path of names split by '/'.</summary>
 		public Transform Find(string path)
