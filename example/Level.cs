@@ -79,6 +79,7 @@ public static class Level
 		go.tag = "Sightable";
 		go.layer = LayerMask.NameToLayer("Player");
 		var ps = Add<PlayerScript>(go);
+		UnityEngine.Camera.main.GetComponent<MGSCamera>().player = go.transform;
 		Add<Rigidbody>(go).useGravity = false;
 		Add<SphereCollider>(go).radius = 0.75f;
 		Add<AudioSource>(go);
