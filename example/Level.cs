@@ -154,6 +154,7 @@ public static class Level
 		scare.scare = true;
 		scare.priority = 1;
 		scare.myNoticeRange = 400;
+		Add<TimedKill>(fear).dead_time = 5;
 		nagant.fearPointPrefab = fear;
 		((Weapon_Sheet)ps.myWeapons[3]).stealthMat = Mat("stealth");
 		go.active = true;

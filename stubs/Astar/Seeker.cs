@@ -40,8 +40,9 @@ public class Seeker : MonoBehaviour
 				}
 		}
 		var path = new List<Vector3> { best == goal ? end : at(best) };
-		for (int c = best; c != from; c = back[c]) path.Insert(0, at(back[c]));
-		path[0] = start;
+		for (int c = best; c != from; c = back[c])
+			if (back[c] != from) path.Insert(0, at(back[c]));
+		path.Insert(0, start);
 		GetComponent<AIFollow>().path = path;
 	}
 
