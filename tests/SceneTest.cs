@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,5 +18,10 @@ public abstract class SceneTest
 	protected static void Run(float seconds, float dt = 0.02f)
 	{
 		for (int i = 0; i < Math.Round(seconds / dt); i++) Host.Step(dt);
+	}
+
+	protected static GameObject[] Named(string name)
+	{
+		return GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == name).ToArray();
 	}
 }
