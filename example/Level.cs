@@ -272,7 +272,7 @@ public static class Level
 		Block("Wall", new Vector3(14.5f, 5, 0), new Vector3(1, 10, 4));
 		cam = Camera(new Vector3(0, 1, -10));
 		player = Player(new Vector3(0, 2, 0));
-		Pogo(new Vector3(-3, 5.75f, 0));
+		Pogo(new Vector3(-3.5f, 4.3f, 0));
 		AINode a = Node(new Vector3(-14, 1, 0), 90, 5), b = Node(new Vector3(-9, 1, 0), 90, 5);
 		a.nextNode = b;
 		b.nextNode = a;
