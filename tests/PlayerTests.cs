@@ -63,13 +63,20 @@ public class PlayerTests : SceneTest
 		}
 	}
 
+	/// <summary>The hook thrown up at a ledge on the given layer.</summary>
+	PlayerScript Grapple(int layer)
+	{
+		var ps = Scene(new Vector3(3, 0.75f, 0));
+		Level.Block("Ledge", new Vector3(8, 6.5f, 0), new Vector3(4, 1, 4), layer);
+		Run(0.1f);
+		Input.Set("Action", 1);
+		return ps;
+	}
+
 	[Fact]
 	public void GrappleAttachesPullsAndContactEndsIt()
 	{
-		var ps = Scene(new Vector3(3, 0.75f, 0));
-		Level.Block("Ledge", new Vector3(8, 6.5f, 0), new Vector3(4, 1, 4));
-		Run(0.1f);
-		Input.Set("Action", 1);
+		var ps = Grapple(0);
 		Run(0.5f);
 		Assert.Equal(PlayerScript.GrappleStates.GRAPPLE_PULL, ps.grappleState);
 		Assert.InRange(ps.hookHead.transform.position.y, 5.4f, 6);
@@ -85,10 +92,7 @@ public class PlayerTests : SceneTest
 	[Fact]
 	public void ReleasingActionEndsPullWithJumpBoost()
 	{
-		var ps = Scene(new Vector3(3, 0.75f, 0));
-		Level.Block("Ledge", new Vector3(8, 6.5f, 0), new Vector3(4, 1, 4));
-		Run(0.1f);
-		Input.Set("Action", 1);
+		var ps = Grapple(0);
 		Run(0.6f);
 		Assert.Equal(PlayerScript.GrappleStates.GRAPPLE_PULL, ps.grappleState);
 		Input.Set("Action", 0);
@@ -100,10 +104,7 @@ public class PlayerTests : SceneTest
 	[Fact]
 	public void UnstreamableSurfaceSendsHookBack()
 	{
-		var ps = Scene(new Vector3(3, 0.75f, 0));
-		Level.Block("Glass", new Vector3(8, 6.5f, 0), new Vector3(4, 1, 4), LayerMask.NameToLayer("Unstreamable"));
-		Run(0.1f);
-		Input.Set("Action", 1);
+		var ps = Grapple(LayerMask.NameToLayer("Unstreamable"));
 		Run(0.5f);
 		Assert.Equal(PlayerScript.GrappleStates.GRAPPLE_RETURN, ps.grappleState);
 		Run(0.5f);
