@@ -52,7 +52,6 @@ namespace UnityEngine
 		public WrapMode wrapMode { get { return mode; } set { mode = value; foreach (var s in states) s.wrapMode = value; } }
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
-		public bool isPlaying { get { return states.Any(s => s.enabled); } }
 		public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
 
 		public void AddClip(AnimationClip clip, string newName) { states.Add(new AnimationState { name = newName, clip = clip, wrapMode = mode }); }

@@ -80,12 +80,10 @@ namespace UnityEngine
 
 	public class ParticleRenderer : Renderer { }
 
+	/// <summary>Draws nothing, so its points are not kept.</summary>
 	public class LineRenderer : Renderer
 	{
-		Vector3[] positions = new Vector3[2];
-		internal override void Copied() { positions = (Vector3[])positions.Clone(); }
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions[index]; }
+		public void SetPosition(int index, Vector3 position) { }
 	}
 
 	public class TextMesh : Component

@@ -28,7 +28,6 @@ namespace UnityEngine
 	{
 		public ContactPoint[] contacts;
 		public Collider collider;
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public abstract class Collider : Component
@@ -143,7 +142,6 @@ namespace UnityEngine
 	{
 		public float height = 2, radius = 0.5f;
 		internal override Vector3 Half { get { return new Vector3(radius, height / 2, radius); } }
-		public bool isGrounded;
 
 		/// <summary>Moves by motion, then slides out of whatever it overlaps.</summary>
 		public CollisionFlags Move(Vector3 motion)
@@ -152,7 +150,6 @@ namespace UnityEngine
 			CollisionFlags flags = CollisionFlags.None;
 			foreach (var c in Contacts())
 				flags |= c.Value.normal.y > 0.7f ? CollisionFlags.Below : c.Value.normal.y < -0.7f ? CollisionFlags.Above : CollisionFlags.Sides;
-			isGrounded = (flags & CollisionFlags.Below) != 0;
 			return flags;
 		}
 	}
@@ -161,7 +158,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity, angularVelocity, inertiaTensor;
 		public bool freezeRotation, isKinematic, useGravity = true;
-		public float mass = 1, drag;
+		public float mass = 1;
 		Vector3 force;
 		Vector3? moveTo;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -179,7 +176,7 @@ namespace UnityEngine
 			if (!isKinematic)
 			{
 				if (useGravity) velocity += Physics.gravity * dt;
-				velocity = (velocity + force / mass * dt) * Math.Max(0, 1 - drag * dt);
+				velocity += force / mass * dt;
 			}
 			force = Vector3.zero;
 			if (moveTo.HasValue) position = moveTo.Value;
