@@ -117,11 +117,15 @@ public class Part002Tests : SceneTest
 		Assert.True(body.velocity.y < 0 && body.velocity.z > 0);
 		Input.Set("Zoom", 0);
 		body.velocity = Vector3.zero;
-		go.transform.position = new Vector3(0, 10, -10);
+		go.transform.position = new Vector3(5, 10, -10);
 		Input.Set("Rotatex", 1);
 		Run(1);
 		Assert.Equal(40, go.transform.eulerAngles.y, 0);
-		Assert.Equal(10, new Vector3(go.transform.position.x, 0, go.transform.position.z).magnitude, 1);
+		Assert.Equal(10, new Vector3(go.transform.position.x - 5, 0, go.transform.position.z).magnitude, 1);
+		go.transform.rotation = Quaternion.Euler(-30, 40, 0);
+		Run(1);
+		Assert.Equal(80, go.transform.eulerAngles.y, 0);
+		Assert.Equal(10, new Vector3(go.transform.position.x - 5, 0, go.transform.position.z).magnitude, 1);
 	}
 
 	[Fact]
