@@ -89,11 +89,10 @@ public static class Level
 		sight.raiseAlert = true;
 		var model = Make("PlayerAnim", position, go);
 		model.active = true;
-		var walk = "walking";
 		Anims(model, 16, "pogo_jump", "jumping", "reeling", "punch_reeling", "falling", "top_rifle_aim", "top_rifle_walk",
 			"top_rifle_idle", "grapple_arm", "top_rifle_fire", "top_pistol_aim", "top_pistol_idle", "top_pistol_walk",
 			"top_pistol_fire", "top_sheet_idle", "top_sheet_hide", "top_box_idle", "top_box_hide", "sidle", "knock",
-			"side_look", "idle", walk, "aim_walking", "ending_shoot", "ending_shoot_2");
+			"side_look", "idle", "walking", "aim_walking", "ending_shoot", "ending_shoot_2");
 		Add<SkinnedMeshRenderer>(model).material = Mat("player");
 		Add<StepHackInjector>(go).target = model;
 		ps.mySpine = Bone("Spine", model);
