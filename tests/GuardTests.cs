@@ -176,7 +176,7 @@ public class GuardTests : SceneTest
 		Host.Step(0.02f);
 		Assert.Equal(guard.freezeMat, skin.material);
 		Assert.False(guard.GetComponent<GuardAnimation>().animatingObject.enabled);
-		Assert.Contains(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "SmokeBurst(Clone)");
+		Assert.NotEmpty(Named("SmokeBurst(Clone)"));
 		guard.transform.position += Vector3.right * 2;
 		Run(20);
 		Assert.Same(look, skin.material);

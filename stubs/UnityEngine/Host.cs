@@ -73,7 +73,7 @@ namespace UnityEngine
 		/// <summary>The enabled components of active objects, each checked as it is reached.</summary>
 		internal static IEnumerable<Component> Live()
 		{
-			return scene.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToArray()).Where(c => c.enabled && !c.destroyed && c.gameObject.activeInHierarchy);
+			return scene.ToArray().SelectMany(g => g.components.ToArray()).Where(c => c.enabled && !c.destroyed && c.gameObject.activeInHierarchy);
 		}
 
 		/// <summary>Awake, once, for each component under root whose object is active.</summary>

@@ -60,7 +60,7 @@ namespace UnityEngine
 						IList copy = f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), list.Count) : (IList)Activator.CreateInstance(f.FieldType);
 						for (int i = 0; i < list.Count; i++)
 						{
-							object e = list[i] != null && map.ContainsKey((Object)list[i]) ? map[(Object)list[i]] : list[i];
+							object e = list[i] != null && map.TryGetValue((Object)list[i], out mapped) ? mapped : list[i];
 							if (copy.IsFixedSize) copy[i] = e; else copy.Add(e);
 						}
 						f.SetValue(o, copy);
