@@ -81,7 +81,7 @@ public static class Level
 		var ps = Add<PlayerScript>(go);
 		UnityEngine.Camera.main.GetComponent<MGSCamera>().player = go.transform;
 		Add<Rigidbody>(go).useGravity = false;
-		Add<SphereCollider>(go).radius = 0.75f;
+		Add<BoxCollider>(go).size = new Vector3(0.3f, 1.5f, 0.3f);
 		Add<AudioSource>(go);
 		Add<LineRenderer>(go);
 		var sight = Add<SightTarget>(go);

@@ -31,13 +31,31 @@ public class PlayerTests : SceneTest
 		Assert.True(Vector3.Angle(ps.animObj.forward, Vector3.right) < 5);
 		Run(2);
 		float x = ps.transform.position.x;
-		Assert.InRange(x, 3.5f, 5 - 0.75f);
+		Assert.InRange(x, 4.5f, 5 - 0.15f);
+		int steps = Host.Sounds.Count(s => s.StartsWith("step"));
 		Run(1);
 		Assert.Equal(x, ps.transform.position.x, 2);
+		Assert.Equal(0, ps.GetSpeed());
+		Assert.Equal(steps, Host.Sounds.Count(s => s.StartsWith("step")));
 		Input.Set("Horizontal", -1);
 		Run(0.5f);
 		Assert.True(Vector3.Angle(ps.animObj.forward, Vector3.left) < 5);
 		Assert.Single(Host.Sounds, "land");
+	}
+
+	[Fact]
+	public void WalksOffLedgeAndLandsBelow()
+	{
+		var ps = Scene(new Vector3(0, 3.75f, 0));
+		Level.Block("Ledge", new Vector3(-2, 1.5f, 0), new Vector3(4, 3, 4));
+		Run(0.2f);
+		Assert.True(ps.grounded);
+		Input.Set("Horizontal", 1);
+		Run(1.5f);
+		Assert.True(ps.grounded);
+		Assert.Equal(0.75f, ps.transform.position.y, 2);
+		Assert.Equal(Vector3.up, ps.groundVector);
+		Assert.InRange(ps.transform.position.x, 6, 8);
 	}
 
 	[Fact]
@@ -164,8 +182,10 @@ public class PlayerTests : SceneTest
 	public void DyingLeavesRagdollAndRespawnsAtCheckpoint()
 	{
 		var ps = Scene(new Vector3(0, 0.75f, 0));
+		Level.Block("Rotator", new Vector3(0, 1.5f, 2), new Vector3(4, 3, 2)).tag = "RotatorTag";
 		Input.Set("Horizontal", 1);
 		Run(1);
+		Assert.Equal(Vector3.left, ps.camForwardVector);
 		Input.Set("Horizontal", 0);
 		Input.Set("r", 1);
 		Host.Step(0.02f);
@@ -180,9 +200,15 @@ public class PlayerTests : SceneTest
 		Assert.False(ps.gameObject.activeSelf);
 		while (!ps.gameObject.activeSelf) Host.Step(0.02f);
 		Assert.True(ps.hookHead.activeSelf && ps.isAlive);
-		Assert.Equal(0, ps.transform.position.x, 1);
 		Assert.Same(ps.transform, cam.target);
 		Assert.Equal(0.1f, cam.musicVolume, 2);
+		Host.Step(0.02f);
+		Assert.Equal(new Vector3(0, 0.75f, 0), ps.transform.position);
+		Assert.Equal(Vector3.forward, ps.camForwardVector);
+		Input.Set("Horizontal", -1);
+		Run(0.2f);
+		Assert.Equal(0, ps.transform.position.z, 2);
+		Assert.True(ps.transform.position.x < -0.5f);
 	}
 
 	[Fact]

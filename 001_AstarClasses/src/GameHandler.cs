@@ -15,13 +15,20 @@ public class GameHandler : MonoBehaviour {
 	/// </summary>
 	public static float respawnTime;
 	
-	private static Vector3 checkPoint;
+	private static Vector3 checkPoint, checkGround, checkForward, checkRight, checkAxis;
+	private static Quaternion checkRotation;
 	private static CameraShift checkPointShift;
 	private float startMusicVolume;
 	
 	public static void SetCheckPoint(Vector3 position, CameraShift shift) {
 		checkPoint = position;
 		checkPointShift = shift;
+		// The movement plane the player stands on here comes back with it.
+		checkGround = player.groundVector;
+		checkForward = player.camForwardVector;
+		checkRight = player.rightVector;
+		checkRotation = player.groundRotation;
+		checkAxis = player.axisStartPosition;
 	}
 	
 	void Start() {
@@ -34,7 +41,12 @@ public class GameHandler : MonoBehaviour {
 			player.gameObject.SetActiveRecursively(true);
 			player.hookHead.SetActiveRecursively(true);
 			player.transform.position = checkPoint;
-			player.verticalMovement = Vector3.zero;
+			player.groundVector = checkGround;
+			player.camForwardVector = checkForward;
+			player.rightVector = checkRight;
+			player.groundRotation = checkRotation;
+			player.axisStartPosition = checkAxis;
+			player.verticalMovement = player.horizontalMovement = player.desiredMoveDirection = Vector3.zero;
 			player.isAlive = true;
 			MGSCamera cam = Camera.main.GetComponent<MGSCamera>();
 			cam.ChangePlayer(player.transform);
