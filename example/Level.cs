@@ -84,9 +84,7 @@ public static class Level
 		Add<BoxCollider>(go).size = new Vector3(0.3f, 1.5f, 0.3f);
 		Add<AudioSource>(go);
 		Add<LineRenderer>(go);
-		var sight = Add<SightTarget>(go);
-		sight.myNoticeRange = 64;
-		sight.raiseAlert = true;
+		Add<SightTarget>(go).raiseAlert = true;
 		var model = Make("PlayerAnim", position, go);
 		model.active = true;
 		Anims(model, 16, "pogo_jump", "jumping", "reeling", "punch_reeling", "falling", "top_rifle_aim", "top_rifle_walk",

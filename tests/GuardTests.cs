@@ -173,10 +173,10 @@ public class GuardTests : SceneTest
 		var look = skin.material;
 		Run(0.1f);
 		guard.Freeze();
-		Host.Step(0.02f);
+		Run(0.3f);
 		Assert.Equal(guard.freezeMat, skin.material);
 		Assert.False(guard.GetComponent<GuardAnimation>().animatingObject.enabled);
-		Assert.NotEmpty(Named("SmokeBurst(Clone)"));
+		Assert.Single(Named("SmokeBurst(Clone)"));
 		guard.transform.position += Vector3.right * 2;
 		Run(20);
 		Assert.Same(look, skin.material);
@@ -200,6 +200,7 @@ public class GuardTests : SceneTest
 		Assert.DoesNotContain("imagination", Host.Sounds);
 		Run(1);
 		Assert.Equal("imagination", Host.Sounds.Last());
+		Assert.DoesNotContain("huh", Host.Sounds);
 		Run(1);
 		Assert.Equal(90, guard.transform.eulerAngles.y, 0);
 	}

@@ -73,6 +73,18 @@ public class WeaponTests : SceneTest
 		Assert.Equal("SmokeBurst(Clone)", Spawned().Last());
 	}
 
+	/// <summary>How far a guard walking toward the still player, holding the weapon after so many Fire3 presses, is when it says "huh".</summary>
+	float NoticeDistance(int presses)
+	{
+		Host.Reset();
+		var ps = Scene();
+		for (int i = 0; i < presses; i++) Press("Fire3");
+		Run(0.6f);
+		var guard = Level.Guard(new Vector3(-14, 1, 0), 90, Level.Node(new Vector3(6, 1, 0), 90, 0));
+		for (int i = 0; i < 1000 && !Host.Sounds.Contains("huh"); i++) Host.Step(0.02f);
+		return Vector3.Distance(guard.transform.position, ps.transform.position);
+	}
+
 	static string[] Spawned()
 	{
 		return GameObject.FindGameObjectsWithTag("Untagged").Select(g => g.name).Where(n => n.EndsWith("(Clone)")).ToArray();
@@ -113,6 +125,8 @@ public class WeaponTests : SceneTest
 		Assert.Same(look, skin.material);
 		Assert.Equal(100, sheet.ModifySight(100));
 		Assert.True(ps.animObj.animation.IsPlaying("top_sheet_idle"));
+		Assert.InRange(NoticeDistance(0), 9, 10.1f);
+		Assert.InRange(NoticeDistance(3), 1, 1.5f);
 	}
 
 	[Fact]
@@ -131,5 +145,6 @@ public class WeaponTests : SceneTest
 		Input.Set("Horizontal", 1);
 		Run(0.1f);
 		Assert.True(anim.IsPlaying("top_box_idle") && anim.IsPlaying("walking"));
+		Assert.True(NoticeDistance(4) > NoticeDistance(0) + 3);
 	}
 }

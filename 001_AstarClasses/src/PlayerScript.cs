@@ -998,6 +998,7 @@ public class PlayerScript : MonoBehaviour
         {
             float accuracy = 100;
             accuracy = myCurrentWeapon.ModifySight(accuracy);
+            GetComponent<SightTarget>().myNoticeRange = accuracy;
         }
     }
     public void LateUpdate()

@@ -30,6 +30,8 @@ public class SightTarget : MonoBehaviour {
 	public void Sight(SoldierAI guard){
 		if (scare) {
 			guard.Scare(transform.rotation);
+			// Counted as noticed, so the same sight poll leaves the guard afraid.
+			guard.currentNotice = SoldierAI.NoticeTypes.Sight;
 		}
 	}
 }

@@ -871,6 +871,8 @@ public class SoldierAI : MerryGearObject
 		gameObject.layer = LayerMask.NameToLayer("EnemiesNotShootable");
 		//amount of time to sleep
 		stateCountDown = Time.time + sleepTime;
+		//the next puff of smoke comes one snoreTime after this one
+		nextSnore = Time.time + snoreTime;
 		//clear the path
 		SendMessage("clearPath",null,SendMessageOptions.DontRequireReceiver);
 		
