@@ -94,6 +94,7 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 
 	public void Awake(){
 		musicVolume = .1f;
+		kickTime = .1f;
 		// The screen starts covered and fades in over the first second.
 		fadeInTime = Time.time + 1; 
 		myText.text = "";
@@ -158,6 +159,8 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 		if (!target)
 			return;
 		
+		// Last step's kick comes off before the mode turns the camera, and goes back on after.
+		transform.rotation = transform.rotation * Quaternion.Inverse(Quaternion.Euler(kickAngle));
 		switch (currentMode) {
 			case CamMode.Default: DefaultCamera(); break; 
 			case CamMode.FreeMove: FreeMove(); break; 
@@ -165,6 +168,13 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 		}
 
 		oldMode = currentMode;
+		// The kick turns from startKickAngle to desiredKickAngle until currentKickTime, then eases back to zero.
+		if (Time.time < currentKickTime){
+			kickAngle = Vector3.Lerp(desiredKickAngle, startKickAngle, (currentKickTime - Time.time) / kickTime);
+		} else {
+			kickAngle = Vector3.Lerp(kickAngle, Vector3.zero, Time.deltaTime * 8);
+		}
+		transform.rotation = transform.rotation * Quaternion.Euler(kickAngle);
 
 		
         //dof
