@@ -66,6 +66,7 @@ public class Part002Tests : SceneTest
 		var shooter = Make("Shooter", Vector3.zero);
 		shooter.AddComponent<SphereCollider>();
 		var launcher = shooter.AddComponent<RocketLauncher>();
+		launcher.ammoCount = 3;
 		var rocket = Make("Rocket", Vector3.zero);
 		rocket.AddComponent<SphereCollider>().radius = 0.1f;
 		launcher.projectile = rocket.AddComponent<Rigidbody>();
@@ -82,13 +83,18 @@ public class Part002Tests : SceneTest
 		Run(0.5f);
 		launcher.Fire_wp2(target);
 		Assert.Equal(new Vector3(0, 0, 9.5f), Named("Rocket(Clone)").Last().transform.position);
+		foreach (var r in Named("Rocket(Clone)")) Object.Destroy(r);
 		Run(0.6f);
-		launcher.ammoCount = 0;
 		launcher.Fire_wp1(target);
+		Run(0.6f);
+		launcher.Fire_wp1(target);
+		Assert.Single(Named("Rocket(Clone)"));
+		Assert.Equal(0, launcher.ammoCount);
 		launcher.ammoCount = 1;
 		Level.Block("Wall", new Vector3(0, 0, 5), Vector3.one);
+		Run(0.6f);
 		launcher.Fire_wp1(target);
-		Assert.Equal(2, Named("Rocket(Clone)").Length);
+		Assert.Single(Named("Rocket(Clone)"));
 	}
 
 	[Fact]

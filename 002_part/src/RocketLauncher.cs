@@ -29,6 +29,7 @@ public class RocketLauncher : MonoBehaviour
     rigidbody.velocity = vector3.normalized * this.initialSpeed;
     // Stops the projectile from colliding with the shooter's root collider.
     Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(rigidbody.collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(this.transform.root.collider, typeof (Collider)));
+    --this.ammoCount;
     this.lastShot = Time.time;
   }
 
@@ -42,6 +43,7 @@ public class RocketLauncher : MonoBehaviour
     // Spawns at the hit point on the target. Unlike Fire_wp1, no velocity is set here.
     Rigidbody rigidbody = (Rigidbody) Object.Instantiate(this.projectile, hit.point, this.transform.rotation);
     Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(rigidbody.collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(this.transform.root.collider, typeof (Collider)));
+    --this.ammoCount;
     this.lastShot = Time.time;
   }
 }

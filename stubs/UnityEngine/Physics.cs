@@ -84,6 +84,15 @@ namespace UnityEngine
 		{
 			const float skin = 0.01f;
 			Vector3 c = Center;
+			if (Radius > 0 && other.Radius > 0)
+			{
+				Vector3 d = c - other.Center;
+				float dist = d.magnitude;
+				normal = dist < 1e-6f ? Vector3.up : d / dist;
+				depth = Math.Max(0, Radius + other.Radius - dist);
+				point = other.Center + normal * other.Radius;
+				return dist < Radius + other.Radius + skin;
+			}
 			if (Radius > 0 || other.Radius > 0)
 			{
 				bool mine = Radius > 0;
