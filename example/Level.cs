@@ -139,12 +139,12 @@ public static class Level
 		pistol.myMuzzle = Emitter("Muzzle", pistol.gameObject);
 		pistol.myMuzzleBone = ps.myGun1;
 		pistol.fireSound = Clip("pistol_fire"); pistol.cockSound = Clip("pistol_cock"); pistol.freezeSound = Clip("freeze");
-		pistol.hitWall = Clip("hit_wall"); pistol.snakeFreezeSound = Clip("player_freeze");
+		pistol.hitWall = Clip("hit_wall"); pistol.hitBody = Clip("hit_body"); pistol.snakeFreezeSound = Clip("player_freeze");
 		pistol.sparkPrefab = Prefab("Spark"); pistol.smokePrefab = Prefab("Smoke");
 		pistol.smoke2Prefab = Prefab("Smoke2"); pistol.smoke3Prefab = Prefab("Smoke3");
 		var nagant = (Weapon_Nagant)ps.myWeapons[2];
 		nagant.myMuzzle = Emitter("Muzzle", nagant.gameObject);
-		nagant.fireSound = Clip("nagant_fire"); nagant.cockSound = Clip("nagant_cock"); nagant.hitWall = Clip("hit_wall");
+		nagant.fireSound = Clip("nagant_fire"); nagant.cockSound = Clip("nagant_cock"); nagant.hitWall = Clip("hit_wall"); nagant.hitBody = Clip("hit_body");
 		var fear = Make("FearPoint", Vector3.zero);
 		fear.tag = "Sightable";
 		var scare = Add<SightTarget>(fear);

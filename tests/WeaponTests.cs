@@ -61,7 +61,7 @@ public class WeaponTests : SceneTest
 		Assert.Equal(1, pistol.myMuzzle.particleCount);
 		Run(0.08f);
 		Assert.InRange(Quaternion.Angle(follow, cam.transform.rotation), 0.7f * cam.desiredKickAngle.magnitude, cam.desiredKickAngle.magnitude);
-		Assert.Equal(new[] { "pistol_fire", "hit_wall", "faint" }, Host.Sounds.Skip(Host.Sounds.Count - 3));
+		Assert.Equal(new[] { "pistol_fire", "hit_body", "faint" }, Host.Sounds.Skip(Host.Sounds.Count - 3));
 		Assert.Equal(LayerMask.NameToLayer("EnemiesNotShootable"), far.gameObject.layer);
 		Assert.Equal(new[] { "Spark(Clone)", "Smoke(Clone)", "Smoke2(Clone)", "Smoke3(Clone)" }, Spawned().Skip(1));
 		Assert.True(ps.animObj.animation.IsPlaying("top_pistol_fire"));

@@ -245,6 +245,7 @@ public class PlayerScript : MonoBehaviour
             mySound.clip = grappleDetachSound;
             mySound.Play();
             EndGrapple();
+            grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.transform.position) / grappleLength;
             grappleState = GrappleStates.GRAPPLE_RETURN;
             return;
         }

@@ -941,7 +941,7 @@ public class SoldierAI : MerryGearObject
 		voice.Play();
 		//play the animation in a loop
 		animator.animatingObject.CrossFade("scared_jump",0);
-		animator.animatingObject.PlayQueued("scared").speed = animator.animatingObject["sleep"].speed;
+		animator.animatingObject.PlayQueued("scared").speed = animator.animatingObject["scared"].speed;
 		
 		//clear the path
 		SendMessage("clearPath",null,SendMessageOptions.DontRequireReceiver);

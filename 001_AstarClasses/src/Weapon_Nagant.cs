@@ -95,7 +95,7 @@ public class Weapon_Nagant : MGSWeapon
 		
 		if (hit.collider)
 		{
-			AudioSource.PlayClipAtPoint(hitWall,hit.point,0.5f);
+			AudioSource.PlayClipAtPoint(hit.collider.gameObject.tag == "Enemy Soldiers" ? hitBody : hitWall,hit.point,0.5f);
 			
 			// A fear point is left one unit out from the surface along its normal, turned to face
 			// back toward the shooter.

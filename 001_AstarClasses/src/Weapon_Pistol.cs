@@ -128,7 +128,7 @@ public class Weapon_Pistol : MGSWeapon
 		
 		if (hit.collider)
 		{
-			AudioSource.PlayClipAtPoint(hitWall,hit.point,0.5f);
+			AudioSource.PlayClipAtPoint(hit.collider.gameObject.tag == "Enemy Soldiers" ? hitBody : hitWall,hit.point,0.5f);
 			
 			// Only soldiers with a SoldierAI faint. Every hit still gets sparks and three smoke
 			// effects, facing along the surface normal.
