@@ -187,9 +187,7 @@ public class PlayerTests : SceneTest
 		Run(1);
 		Assert.Equal(Vector3.left, ps.camForwardVector);
 		Input.Set("Horizontal", 0);
-		Input.Set("r", 1);
-		Host.Step(0.02f);
-		Input.Set("r", 0);
+		Press("r");
 		Assert.False(ps.gameObject.activeSelf);
 		Assert.False(ps.isAlive);
 		Assert.Equal(new[] { "die", "die_explosion" }, Host.Sounds.Skip(Host.Sounds.Count - 2));

@@ -20,6 +20,14 @@ public abstract class SceneTest
 		for (int i = 0; i < Math.Round(seconds / dt); i++) Host.Step(dt);
 	}
 
+	/// <summary>Holds a button for one frame.</summary>
+	protected static void Press(string button)
+	{
+		Input.Set(button, 1);
+		Host.Step(0.02f);
+		Input.Set(button, 0);
+	}
+
 	protected static GameObject[] Named(string name)
 	{
 		return GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == name).ToArray();

@@ -14,13 +14,6 @@ public class WeaponTests : SceneTest
 		return ps;
 	}
 
-	static void Press(string button)
-	{
-		Input.Set(button, 1);
-		Host.Step(0.02f);
-		Input.Set(button, 0);
-	}
-
 	[Fact]
 	public void Fire3SwitchesWeaponsShowingModelAndBlinkingIcon()
 	{

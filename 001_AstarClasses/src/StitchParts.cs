@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Builds a character's visible model: the materials its skinned meshes start with, and the weapon model it
