@@ -181,7 +181,7 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 
         if (dof)
         {
-            float dist = Vector3.Distance(transform.position, target.transform.position); ;
+            float dist = Vector3.Distance(transform.position, target.transform.position);
             // changeDOF needs dofTarget to be set.
             if (myCameraShift != null && myCameraShift.changeDOF){
             dist = Vector3.Distance(transform.position, myCameraShift.dofTarget.position);
@@ -215,7 +215,7 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 		}
 		if (Input.GetKey("k"))
         {
-			FMovePos += FMoveRot * (Vector3.forward * -1) * Time.deltaTime * speed;
+			FMovePos += FMoveRot * Vector3.back * Time.deltaTime * speed;
 		}
 		if (Input.GetKey("j"))
         {
@@ -231,7 +231,7 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 		}
 		if (Input.GetKey("o"))
         {
-			FMovePos += FMoveRot * (Vector3.up * -1) * Time.deltaTime * speed;
+			FMovePos += FMoveRot * Vector3.down * Time.deltaTime * speed;
 		}
 		
 		if (Input.GetKey("left"))
@@ -308,8 +308,7 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
             }
 
 			// The camera sits distance units back along cameraOffset from the target.
-			Vector3 nextPos = cameraOffset*-distance + target.position;
-			desiredPosition = nextPos;
+			desiredPosition = cameraOffset*-distance + target.position;
 			bool doUpdate = true;
 			if (ps && ps.grappleTarget != null){
 				distance = 2;
@@ -355,9 +354,6 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 			if (doUpdate){
 				Quaternion rotation = Quaternion.LookRotation(cameraOffset, groundVector);
 				transform.rotation = Quaternion.Slerp (transform.rotation, rotation, Time.deltaTime * 8);
-				if (ps && player == target ){
-                    Vector3 groundDir = Quaternion.LookRotation(ps.groundVector, ps.rightVector).eulerAngles;
-				}
 			}
 
 		}
@@ -388,10 +384,8 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 				// Alpha equals the seconds left, so the last second goes from opaque to clear.
 				// fadeValue is the complement: with 0.25 s left, alpha is 0.25 and fadeValue is
 				// 0.75.
-				Color c = new Color(1,1,1,(fadeInTime - Time.time));
-				GUI.color = c;
-				Rect fullScreenTexture  = new Rect(0, 0, 800, 600);
-				GUI.DrawTexture(fullScreenTexture,FadeTexture);
+				GUI.color = new Color(1,1,1,(fadeInTime - Time.time));
+				GUI.DrawTexture(new Rect(0, 0, 800, 600),FadeTexture);
 				fadeValue = 1 - (fadeInTime - Time.time);
 			} else {
 				fadeInTime = 0;
@@ -402,34 +396,27 @@ public enum CamMode{Default,Aim,ScriptedStatic,FreeMove,Alert};
 		// which keeps the music silent until fadeOutTime is changed.
 		if (fadeOutTime > 0) {
 			if (Time.time < fadeOutTime) {
-				Color c = new Color(1,1,1,1-(fadeOutTime - Time.time));
-				GUI.color = c;
-				Rect fullScreenTexture  = new Rect(0, 0, 800, 600);
-				GUI.DrawTexture(fullScreenTexture,FadeTexture);
+				GUI.color = new Color(1,1,1,1-(fadeOutTime - Time.time));
+				GUI.DrawTexture(new Rect(0, 0, 800, 600),FadeTexture);
 				fadeValue = fadeOutTime - Time.time;
 			}  else {
-				Color c = new Color(1,1,1,1);
-				GUI.color = c;
-				Rect fullScreenTexture  = new Rect(0, 0, 800, 600);
-				GUI.DrawTexture(fullScreenTexture,FadeTexture);
+				GUI.color = Color.white;
+				GUI.DrawTexture(new Rect(0, 0, 800, 600),FadeTexture);
 				fadeValue = 0;
 			}
 		}
 		// This resets the tint so the fade alpha does not carry over into the flash and edge
 		// overlay.
-		Color white = new Color(1,1,1,1);
-		GUI.color = white;
+		GUI.color = Color.white;
 		// While a flash is active, the screen-edge overlay is not drawn.
 		if (thunderTime > 0){
 			if (Time.time < thunderTime) {
-				Rect fullScreenTexture  = new Rect(0, 0, 800, 600);
-				GUI.DrawTexture(fullScreenTexture,FlashTexture);
+				GUI.DrawTexture(new Rect(0, 0, 800, 600),FlashTexture);
 			} else {
 				thunderTime = 0;
 			}
 		} else {
-			Rect fullScreenTexture  = new Rect(0, 0, 800, 600);
-			GUI.DrawTexture(fullScreenTexture,ScreenEdges);
+			GUI.DrawTexture(new Rect(0, 0, 800, 600),ScreenEdges);
 		}
 	}
 }

@@ -101,14 +101,13 @@ public class PlayerScript : MonoBehaviour
             cameraObject.audio.PlayOneShot(dieExplosionSound, 1f);
             // The ragdoll is placed 0.8 below the centre, against up, and thrown away from the
             // killer at 100 units per second.
-            GameObject corpse = Instantiate(ragdollPrefab, transform.position - groundVector * 0.8f, transform.rotation * Quaternion.Euler(new Vector3(0f,0f,0f))) as GameObject;
+            GameObject corpse = Instantiate(ragdollPrefab, transform.position - groundVector * 0.8f, transform.rotation) as GameObject;
             corpse.GetComponentInChildren<Rigidbody>().AddExplosionForce(1000, killerPos, 5);
             corpse.GetComponentInChildren<Rigidbody>().velocity = (transform.position - killerPos).normalized * 100;
             cameraObject.ChangePlayer(corpse.GetComponentInChildren<Rigidbody>().transform);
-            GameHandler game = GameObject.FindWithTag("GameHandler").GetComponent<GameHandler>();
             // Respawn is set 3 seconds ahead; the player object is then deactivated.
             GameHandler.respawnTime = Time.time + 3;
-            hookHead.gameObject.SetActiveRecursively(false);
+            hookHead.SetActiveRecursively(false);
             gameObject.SetActiveRecursively(false);
         }
         
@@ -245,7 +244,7 @@ public class PlayerScript : MonoBehaviour
             mySound.clip = grappleDetachSound;
             mySound.Play();
             EndGrapple();
-            grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.transform.position) / grappleLength;
+            grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.position) / grappleLength;
             grappleState = GrappleStates.GRAPPLE_RETURN;
             return;
         }
@@ -398,11 +397,8 @@ public class PlayerScript : MonoBehaviour
         horizontalMovement = desiredMoveDirection * speed;
 
         Vector3 rotation = Vector3.Cross(groundVector, camForwardVector);
-        Vector3 temp = rotation;
 
-        temp = temp.normalized;
-
-        desiredMoveDirection = temp * _facingDirection;
+        desiredMoveDirection = rotation.normalized * _facingDirection;
         
         if (desiredMoveDirection.magnitude > 0)
         {
@@ -452,7 +448,7 @@ public class PlayerScript : MonoBehaviour
         // MovePosition. Zeroing the inertia tensor keeps contacts from spinning the body.
         rigidbody.velocity = Vector3.zero;
         rigidbody.angularVelocity = Vector3.zero;
-        rigidbody.inertiaTensor = new Vector3(0f, 0f, 0f);
+        rigidbody.inertiaTensor = Vector3.zero;
 
         // While pulling, normal input, gravity and wall checks are skipped; GrappleReelUpdate
         // moves the player instead.
@@ -476,12 +472,12 @@ public class PlayerScript : MonoBehaviour
             print("LOCK");
             desiredMoveDirection = Vector3.zero;
         }
-        else if (Input.GetAxis("Horizontal") > 0 && (int)grappleState <= 1 && !checkSide(temp * (checkDirDistance + speed * Time.deltaTime)))
+        else if (Input.GetAxis("Horizontal") > 0 && grappleState <= GrappleStates.GRAPPLE_NONE && !checkSide(temp * (checkDirDistance + speed * Time.deltaTime)))
         {
             desiredMoveDirection = temp;
             _facingDirection = 1;
         }
-        else if (Input.GetAxis("Horizontal") < 0 && (int)grappleState <= 1 && !checkSide(temp * -(checkDirDistance + speed * Time.deltaTime)))
+        else if (Input.GetAxis("Horizontal") < 0 && grappleState <= GrappleStates.GRAPPLE_NONE && !checkSide(temp * -(checkDirDistance + speed * Time.deltaTime)))
         {
             desiredMoveDirection = temp * -1;
             _facingDirection = -1;
@@ -647,7 +643,6 @@ public class PlayerScript : MonoBehaviour
                 if (going && Physics.Linecast(transform.position, myRotatorObject.position, out hit, movementRotatorObstacles))
                 {
                     bool reset = false;
-                    Quaternion newRot = Quaternion.LookRotation(myRotatorObject.position - transform.position);
 
                     if (hit.normal != camForwardVector * -1)
                     {
@@ -705,9 +700,9 @@ public class PlayerScript : MonoBehaviour
                         {
                             // Any hook that is extending or pulling is sent back, because
                             // grappleDir belonged to the old plane.
-                            if ((int)grappleState > 1)
+                            if (grappleState > GrappleStates.GRAPPLE_NONE)
                             {
-                                grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.transform.position) / grappleLength;
+                                grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.position) / grappleLength;
                                 grappleState = GrappleStates.GRAPPLE_RETURN;
                             }
                             groundRotation = Quaternion.LookRotation(rightVector, groundVector);
@@ -743,7 +738,7 @@ public class PlayerScript : MonoBehaviour
             (Time.time >= grappleStart + grappleTime && grappleState == GrappleStates.GRAPPLE_EXTEND))
         {
             
-            if ((int)grappleState > 1)
+            if (grappleState > GrappleStates.GRAPPLE_NONE)
             {
                 // During a pull, EndGrapple gives the upward jump boost on release. GetButtonDown
                 // is false on the frame Action is released, so a release always ends with the
@@ -755,7 +750,7 @@ public class PlayerScript : MonoBehaviour
                 // Return progress starts at the hook's current distance as a fraction of
                 // grappleLength, so a hook stopped halfway retracts from halfway. For example, 5
                 // units out with grappleLength 10 gives 0.5.
-                grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.transform.position) / grappleLength;
+                grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.position) / grappleLength;
                 grappleState = GrappleStates.GRAPPLE_RETURN;
                 mySound.clip = grappleDetachSound;
                 mySound.Play();
@@ -778,12 +773,12 @@ public class PlayerScript : MonoBehaviour
                     grappleTarget.PlayerTouch(this);
                 }
                 EndGrapple();
-                grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.transform.position) / grappleLength;
+                grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.position) / grappleLength;
                 grappleState = GrappleStates.GRAPPLE_RETURN;
             }
         }
 
-        if (Input.GetButtonDown("Action") && held != Hold.POGO && (int)grappleState <= 1)
+        if (Input.GetButtonDown("Action") && held != Hold.POGO && grappleState <= GrappleStates.GRAPPLE_NONE)
         {
             StartGrapple();
         }
@@ -808,25 +803,19 @@ public class PlayerScript : MonoBehaviour
             // Linear extend progress from 0 to 1, clamped at 1 once grappleTime has elapsed. The
             // hook is placed along grappleDir at that fraction of grappleLength.
             grapple_progress = Mathf.Min(Time.time - grappleStart, grappleTime) / grappleTime;
-            Vector3 oldpos = grapple.transform.position;
             grapple.transform.position = transform.position + grappleDir * grappleLength * grapple_progress;
 
             
             // Sweeps from last frame's hook position to this frame's, so a fast hook cannot pass
             // through thin geometry between frames.
             Vector3 checkstart = lastGrapplePos;
-            Vector3 checkend = Vector3.zero;
-            Vector3 direction = grapple.transform.position - lastGrapplePos;
-            direction = direction.normalized;
-            float distanceMoved = 0.5f;
-            checkstart = lastGrapplePos;
-            checkend = grapple.transform.position;
+            Vector3 checkend = grapple.transform.position;
             // Surfaces on unstreamable_mask are checked first and send the hook back without
             // attaching, even when a grappleable surface is also hit.
             if (Physics.Linecast(checkstart, checkend, out hit, unstreamable_mask) ||
                 Physics.CheckSphere(checkstart, 0.45f, unstreamable_mask))
             {
-                grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.transform.position) / grappleLength;
+                grapple_return_progress = Vector3.Distance(hookHead.transform.position, transform.position) / grappleLength;
                 grappleState = GrappleStates.GRAPPLE_RETURN;
             }
             else if (Physics.Linecast(checkstart, checkend, out hit, mask) ||
@@ -842,7 +831,7 @@ public class PlayerScript : MonoBehaviour
                     {
                         
                         grappleTarget = hit.collider.gameObject.GetComponent<Pickup>();
-                        print((grappleTarget));
+                        print(grappleTarget);
                     }
                     // Puts the hook 0.15 off the hit surface and faces it into the surface.
                     hookHead.transform.position = hit.point + hit.normal * 0.15f;
@@ -857,7 +846,7 @@ public class PlayerScript : MonoBehaviour
                         if (hits.gameObject.tag == "Enemy Soldiers")
                         {
                             grappleTarget = hits.gameObject.GetComponent<Pickup>();
-                            print((grappleTarget));
+                            print(grappleTarget);
                             break;
                         }
                     }
@@ -997,9 +986,7 @@ public class PlayerScript : MonoBehaviour
         }
         if (myCurrentWeapon != null)
         {
-            float accuracy = 100;
-            accuracy = myCurrentWeapon.ModifySight(accuracy);
-            GetComponent<SightTarget>().myNoticeRange = accuracy;
+            GetComponent<SightTarget>().myNoticeRange = myCurrentWeapon.ModifySight(100);
         }
     }
     public void LateUpdate()
@@ -1051,9 +1038,6 @@ public class PlayerScript : MonoBehaviour
 
         }
 
-        Vector3 move = horizontalMovement;
-        move.y = 0;
-        float moveMag = move.magnitude;
         Quaternion _finalRot = _desiredAngle;
         Vector3 newEuler = _finalRot.eulerAngles;
         _finalRot.eulerAngles = newEuler;
@@ -1131,7 +1115,7 @@ public class PlayerScript : MonoBehaviour
         // and 1.5× vertical.
         float rx = Screen.width / 800f;
         float ry = Screen.height / 600f;
-        GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(rx, ry, 1));
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(rx, ry, 1));
         if (BlinkCount > 0 && Time.realtimeSinceStartup >= NextBlinkToggle)
         {
             BlinkCount--;

@@ -343,10 +343,9 @@ public class SoldierAI : MerryGearObject
 		cameraObject = Camera.main.GetComponent<MGSCamera>();
 		SetSleepAmount(0);
 		
-		Object x = GetComponent(typeof(GuardAnimation));
-		animator = (x != null) ? x as GuardAnimation : null;
+		animator = GetComponent<GuardAnimation>();
 		
-		controller = GetComponent(typeof(CharacterController)) as CharacterController;
+		controller = GetComponent<CharacterController>();
 		desiredAngle = transform.rotation;
 		scriptedAngle = transform.rotation;
 		
@@ -538,7 +537,7 @@ public class SoldierAI : MerryGearObject
 			//if its time to snore
 			if(nextSnore <= Time.time){
 				//make a Z in smoke
-				GameObject burst = (GameObject)Instantiate(smokeBurst,transform.position - new Vector3(0,controller.height / 2,0), transform.rotation);
+				Instantiate(smokeBurst,transform.position - new Vector3(0,controller.height / 2,0), transform.rotation);
 				//increment the snore time
 				nextSnore += snoreTime;
 			}
@@ -570,7 +569,7 @@ public class SoldierAI : MerryGearObject
 			currentState = AIState.Thaw;
 			
 			//make a new burst of smoke when freeze is done
-			GameObject burst = (GameObject)Instantiate(smokeBurst,transform.position - new Vector3(0,controller.height / 2,0), transform.rotation);
+			Instantiate(smokeBurst,transform.position - new Vector3(0,controller.height / 2,0), transform.rotation);
 			
 			//queue the idle animation
 			animator.animatingObject.CrossFadeQueued("idle").speed = animator.animatingObject["idle"].speed;
@@ -617,7 +616,7 @@ public class SoldierAI : MerryGearObject
 			foreach(GameObject sightedObject in sightingGameObjects){
 			        
 				//the the sightable object
-			        SightTarget sightedObjectTarget = sightedObject.gameObject.GetComponent<SightTarget>();
+			        SightTarget sightedObjectTarget = sightedObject.GetComponent<SightTarget>();
 				//check the priority
 				if(sightedObjectTarget.Priority() < currentViewPriority){
 					continue;	
@@ -883,7 +882,7 @@ public class SoldierAI : MerryGearObject
 		currentState = AIState.Frozen;
 		
 		//make a new burst of smoke
-		GameObject burst = (GameObject)Instantiate(smokeBurst,transform.position - new Vector3(0,controller.height/2,0), transform.rotation);
+		Instantiate(smokeBurst,transform.position - new Vector3(0,controller.height/2,0), transform.rotation);
 	}
 	
 	/// <summary>

@@ -99,7 +99,7 @@ public class Weapon_Nagant : MGSWeapon
 			
 			// A fear point is left one unit out from the surface along its normal, turned to face
 			// back toward the shooter.
-			var fPoint = Instantiate(fearPointPrefab,hit.point + hit.normal,myOwner.transform.rotation * Quaternion.Euler(0,180,0));
+			Instantiate(fearPointPrefab,hit.point + hit.normal,myOwner.transform.rotation * Quaternion.Euler(0,180,0));
 		}
 	}
 	

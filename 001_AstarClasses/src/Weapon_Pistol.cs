@@ -140,10 +140,10 @@ public class Weapon_Pistol : MGSWeapon
 					sAI.Faint();
 				}
 			}
-			var spark = Instantiate(sparkPrefab,hit.point,Quaternion.LookRotation(hit.normal) * Quaternion.Euler(90,0,0));
-			var smoke = Instantiate(smokePrefab,hit.point,Quaternion.LookRotation(hit.normal) * Quaternion.Euler(0,-90,0));
-			var smoke2 = Instantiate(smoke2Prefab,hit.point,Quaternion.LookRotation(hit.normal) * Quaternion.Euler(0,-90,0));
-			var smoke3 = Instantiate(smoke3Prefab,hit.point,Quaternion.LookRotation(hit.normal) * Quaternion.Euler(0,-90,0));
+			Instantiate(sparkPrefab,hit.point,Quaternion.LookRotation(hit.normal) * Quaternion.Euler(90,0,0));
+			Instantiate(smokePrefab,hit.point,Quaternion.LookRotation(hit.normal) * Quaternion.Euler(0,-90,0));
+			Instantiate(smoke2Prefab,hit.point,Quaternion.LookRotation(hit.normal) * Quaternion.Euler(0,-90,0));
+			Instantiate(smoke3Prefab,hit.point,Quaternion.LookRotation(hit.normal) * Quaternion.Euler(0,-90,0));
 		}
 	}
 	
