@@ -10,7 +10,7 @@ public class MGSWeapon : MonoBehaviour {
 	
 	protected StitchParts myModelCombiner;
 	
-	protected bool _modelVisibile;
+	protected bool _modelVisible;
 	
 	public LayerMask mask;
 	
@@ -33,17 +33,17 @@ public class MGSWeapon : MonoBehaviour {
 		// visible model.
 		myOwner = transform.root.gameObject;
 		myModelCombiner = transform.root.GetComponentInChildren<StitchParts>();
-		_modelVisibile = false;
+		_modelVisible = false;
 	}
 	
 	/// <summary>
 	/// The flag keeps repeated Hide or Show calls from touching the model combiner twice.
 	/// </summary>
 	public virtual void Hide(){
-		if (_modelVisibile)
+		if (_modelVisible)
 		{
 			myModelCombiner.HideWeapon();
-			_modelVisibile = false;
+			_modelVisible = false;
 		}
 	}
 	
@@ -58,13 +58,13 @@ public class MGSWeapon : MonoBehaviour {
 	}
 	
 	public virtual void Show(){
-		if (!_modelVisibile)
+		if (!_modelVisible)
 		{
 			// Weapons without a prefab still count as shown so Hide stays balanced.
 			if (myModelPefab != null) {
 				myModelCombiner.EquipWeapon(myModelPefab);
 			}
-			_modelVisibile = true;
+			_modelVisible = true;
 		}
 	}
 	

@@ -276,9 +276,9 @@ public class SoldierAI : MerryGearObject
 	/// </summary>
 	private bool nextNodeLoaded = false;
 	/// <summary>
-	/// The next node ingored position.
+	/// The next node ignored position.
 	/// </summary>
-	private bool nextNodeIngoredPos = false;
+	private bool nextNodeIgnoredPos = false;
 	/// <summary>
 	/// The base look angle, the angle when we start looking around
 	/// </summary>
@@ -436,7 +436,7 @@ public class SoldierAI : MerryGearObject
 				newAngles.x = 0;
 				scriptedAngle.eulerAngles = newAngles;
 				//if to ignored node pos
-				nextNodeIngoredPos = currentNode.ignoreNodePosition;
+				nextNodeIgnoredPos = currentNode.ignoreNodePosition;
 				// When the node ignores its position, nextNodeLocation keeps the previous value,
 				// so the guard stays at the old spot and only takes the new angle and delay.
 				if(!currentNode.ignoreNodePosition){
