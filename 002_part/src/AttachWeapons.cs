@@ -14,9 +14,9 @@ public class AttachWeapons : MonoBehaviour
 	
 	public void Start()
 	{
-		object obj = UnityEngine.Object.Instantiate(gun, ((Component)this).transform.position, ((Component)this).transform.rotation);
+		UnityEngine.Object obj = UnityEngine.Object.Instantiate(gun, transform.position, transform.rotation);
 		// A WeaponModelScript must be on this same object, since it is looked up by name.
-		object weapons = ((Component)this).GetComponent("WeaponModelScript");
+		object weapons = GetComponent("WeaponModelScript");
 		UnityRuntimeServices.Invoke(weapons, "AddLimb", new object[2]
 		{
 			obj,
@@ -24,7 +24,7 @@ public class AttachWeapons : MonoBehaviour
 		}, typeof(MonoBehaviour));
 		// The spawned copy is destroyed once AddLimb has been given it. Destroy takes effect at
 		// the end of the frame.
-		UnityEngine.Object.Destroy((UnityEngine.Object)RuntimeServices.Coerce(obj, typeof(UnityEngine.Object)));
+		UnityEngine.Object.Destroy(obj);
 	}
 	
 	public void Main()

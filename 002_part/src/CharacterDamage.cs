@@ -19,10 +19,10 @@ public class CharacterDamage : MonoBehaviour
   /// </summary>
   public void ApplyDamage (float damage)
   {
-    if ((double) this.hitPoints <= 0.0)
+    if (this.hitPoints <= 0)
       return;
     this.hitPoints -= damage;
-    if ((double) this.hitPoints > 0.0)
+    if (this.hitPoints > 0)
       return;
     this.Detonate();
   }
@@ -31,9 +31,9 @@ public class CharacterDamage : MonoBehaviour
   {
     // Destroy takes effect at the end of the frame, so the transform is still read below.
     Object.Destroy(this.gameObject);
-    if ((bool) this.dieSound)
+    if (this.dieSound)
       this.PlayAudioClip(this.dieSound, this.transform.position, 1, 0.1f);
-    if (!(bool) this.deadReplacement)
+    if (!this.deadReplacement)
       return;
     Transform clone = (Transform) Object.Instantiate(this.deadReplacement, this.transform.position, this.transform.rotation);
     CopyTransformsRecurse(this.transform, clone);
@@ -53,7 +53,7 @@ public class CharacterDamage : MonoBehaviour
       Transform child = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof (Transform));
       Transform transform = src.Find(child.name);
       UnityRuntimeServices.Update(enumerator, child);
-      if ((bool) transform)
+      if (transform)
       {
         CharacterDamage.CopyTransformsRecurse(transform, child);
         UnityRuntimeServices.Update(enumerator, child);

@@ -16,7 +16,7 @@ public class DirectionOrientedRotation : MonoBehaviour
   /// </summary>
   public void LateUpdate ()
   {
-    if ((bool) this.target)
+    if (this.target)
       if (this.smooth)
       {
         Quaternion rotation = this.target.rotation;
@@ -35,7 +35,7 @@ public class DirectionOrientedRotation : MonoBehaviour
   public void Start ()
   {
     // Stops physics from turning the body against the rotation set in LateUpdate.
-    if ((bool) this.rigidbody)
+    if (this.rigidbody)
       this.rigidbody.freezeRotation = true;
   }
 }

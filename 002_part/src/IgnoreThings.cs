@@ -16,12 +16,11 @@ public class IgnoreThings : MonoBehaviour
 		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 		IEnumerator enumerator;
 		int index = 0;
-		GameObject[] array = players;
-		for (int length = ((System.Array)array).Length; index < length; index = checked(index + 1))
+		for (int length = players.Length; index < length; index++)
 		{
 			// Players without a collider are skipped, and only Player-tagged objects that exist
 			// when Start runs are covered.
-			if (RuntimeServices.ToBool(array[index].collider))
+			if (RuntimeServices.ToBool(players[index].collider))
 			{
 				object obj = GetComponentsInChildren(typeof(SphereCollider));
 				enumerator = ((IEnumerable)obj).GetEnumerator();
@@ -34,7 +33,7 @@ public class IgnoreThings : MonoBehaviour
 					object obj2 = RuntimeServices.GetProperty(o, "gameObject");
 					RuntimeServices.SetProperty(obj2, "layer", layer);	
 					Physics.IgnoreCollision
-						((Collider)RuntimeServices.Coerce(o, typeof(Collider)), (Collider)RuntimeServices.Coerce(array[index].collider, typeof(Collider)));
+						((Collider)RuntimeServices.Coerce(o, typeof(Collider)), players[index].collider);
 				}
 			}
 		}

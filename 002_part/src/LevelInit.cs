@@ -32,19 +32,18 @@ public class LevelInit : MonoBehaviour
 	
 	public void Update()
 	{
-		LevelInit self = this;
 		if (Input.GetKeyDown("escape")) Screen.lockCursor = false;
 		// wasLocked holds last frame's state, so each Did callback fires once per change and not
 		// every frame.
 		if (!Screen.lockCursor && wasLocked)
 		{
 			wasLocked = false;
-			self.DidUnlockCursor();
+			DidUnlockCursor();
 		}
 		else if (Screen.lockCursor && !wasLocked)
 		{
 			wasLocked = true;
-			self.DidLockCursor();
+			DidLockCursor();
 		}
 	}
 	

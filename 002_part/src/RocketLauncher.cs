@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
-using RuntimeServices = Boo.Lang.Runtime.RuntimeServices;
 
 [System.Serializable]
 public class RocketLauncher : MonoBehaviour
@@ -17,7 +16,7 @@ public class RocketLauncher : MonoBehaviour
   {
     // Fires only when more than reloadTime seconds have passed since lastShot. The start value of
     // -10 lets the first shot fire at once.
-    if ((double) Time.time <= (double) this.reloadTime + (double) this.lastShot || this.ammoCount <= 0 || !(bool) target)
+    if (Time.time <= this.reloadTime + this.lastShot || this.ammoCount <= 0 || !target)
       return;
     RaycastHit hit = new RaycastHit();
     // Fires only when nothing lies between launcher and target, since the line must hit the target
@@ -25,24 +24,23 @@ public class RocketLauncher : MonoBehaviour
     if (!Physics.Linecast(this.transform.position, target.position, out hit) || hit.transform != target)
       return;
     Rigidbody rigidbody = (Rigidbody) Object.Instantiate(this.projectile, this.transform.position, this.transform.rotation);
-    Vector3 vector3 = target.transform.position - this.transform.position;
-    rigidbody.velocity = vector3.normalized * this.initialSpeed;
+    rigidbody.velocity = (target.transform.position - this.transform.position).normalized * this.initialSpeed;
     // Stops the projectile from colliding with the shooter's root collider.
-    Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(rigidbody.collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(this.transform.root.collider, typeof (Collider)));
+    Physics.IgnoreCollision(rigidbody.collider, this.transform.root.collider);
     --this.ammoCount;
     this.lastShot = Time.time;
   }
 
   public void Fire_wp2 (Transform target)
   {
-    if ((double) Time.time <= (double) this.reloadTime + (double) this.lastShot || this.ammoCount <= 0 || !(bool) target)
+    if (Time.time <= this.reloadTime + this.lastShot || this.ammoCount <= 0 || !target)
       return;
     RaycastHit hit = new RaycastHit();
     if (!Physics.Linecast(this.transform.position, target.position, out hit) || hit.transform != target)
       return;
     // Spawns at the hit point on the target. Unlike Fire_wp1, no velocity is set here.
     Rigidbody rigidbody = (Rigidbody) Object.Instantiate(this.projectile, hit.point, this.transform.rotation);
-    Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(rigidbody.collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(this.transform.root.collider, typeof (Collider)));
+    Physics.IgnoreCollision(rigidbody.collider, this.transform.root.collider);
     --this.ammoCount;
     this.lastShot = Time.time;
   }

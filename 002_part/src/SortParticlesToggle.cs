@@ -23,7 +23,7 @@ public class SortParticlesToggle : MonoBehaviour
     if (!Input.GetKeyDown("space"))
       return;
     // Any shader other than shader1 switches back to shader1, otherwise to shader2.
-    this.currentShader = !((Object) this.currentShader == (Object) this.shader1) ? this.shader1 : this.shader2;
+    this.currentShader = !(this.currentShader == this.shader1) ? this.shader1 : this.shader2;
     this.particles.material.shader = this.currentShader;
   }
 }

@@ -31,7 +31,7 @@ public class WeaponModelScript : MonoBehaviour
     foreach (Transform child in parent)
     {
       Transform found = WeaponModelScript.FindBone(child, boneName);
-      if ((bool) found)
+      if (found)
         return found;
     }
     return null;

@@ -29,7 +29,7 @@ public class camera_mover : MonoBehaviour
     this.zoom = Input.GetAxis("Zoom");
     this.rotx = Input.GetAxis("Rotatex");
     this.roty = Input.GetAxis("Rotatey");
-    if (this.horiz != 0 || this.vert != 0 || (double) this.zoom != 0.0)
+    if (this.horiz != 0 || this.vert != 0 || this.zoom != 0)
     {
       Vector3 up = this.transform.TransformDirection(Vector3.up);
       // Local up is flattened to the ground plane, so Vertical input pans horizontally even when
@@ -41,28 +41,28 @@ public class camera_mover : MonoBehaviour
       right = right.normalized;
       Vector3 forward = this.transform.TransformDirection(Vector3.forward);
       forward = forward.normalized;
-      this.rigidbody.AddForce(right * Time.deltaTime * this.horiz * (float) this.speed);
-      this.rigidbody.AddForce(up * Time.deltaTime * this.vert * (float) this.speed);
+      this.rigidbody.AddForce(right * Time.deltaTime * this.horiz * this.speed);
+      this.rigidbody.AddForce(up * Time.deltaTime * this.vert * this.speed);
       // Above maxdist height, only positive zoom input (forward) is still applied.
-      if ((double) this.transform.position.y <= (double) this.maxdist || (double) this.zoom > 0.0)
-        this.rigidbody.AddForce(forward * Time.deltaTime * this.zoom * (float) this.speed);
+      if (this.transform.position.y <= this.maxdist || this.zoom > 0)
+        this.rigidbody.AddForce(forward * Time.deltaTime * this.zoom * this.speed);
     }
-    if (this.rotx != 0 || (double) this.roty != 0)
+    if (this.rotx != 0 || this.roty != 0)
     {
       // The Raycast result is ignored. On a miss, hit holds default values, so its point is zero.
-      Physics.Raycast(this.transform.position, this.transform.TransformDirection(Vector3.forward), out this.hit, (float) 1500, (int) this.mask);
+      Physics.Raycast(this.transform.position, this.transform.TransformDirection(Vector3.forward), out this.hit, 1500f, this.mask);
       // A zero point is taken as no hit.
       if (this.hit.point != Vector3.zero)
       {
-        this.transform.RotateAround(this.hit.point, Vector3.up, (float) this.rotspeed * Time.deltaTime * this.rotx);
-        this.transform.RotateAround(this.hit.point, this.transform.TransformDirection(Vector3.right), (float) this.rotspeed * Time.deltaTime * this.roty);
+        this.transform.RotateAround(this.hit.point, Vector3.up, this.rotspeed * Time.deltaTime * this.rotx);
+        this.transform.RotateAround(this.hit.point, this.transform.TransformDirection(Vector3.right), this.rotspeed * Time.deltaTime * this.roty);
         this.prehit = this.hit;
       }
       else
       {
         // With no new hit, orbit around the last pivot. Before any hit, that is the world origin.
-        this.transform.RotateAround(this.prehit.point, Vector3.up, (float) this.rotspeed * Time.deltaTime * this.rotx);
-        this.transform.RotateAround(this.prehit.point, this.transform.TransformDirection(Vector3.right), (float) this.rotspeed * Time.deltaTime * this.roty);
+        this.transform.RotateAround(this.prehit.point, Vector3.up, this.rotspeed * Time.deltaTime * this.rotx);
+        this.transform.RotateAround(this.prehit.point, this.transform.TransformDirection(Vector3.right), this.rotspeed * Time.deltaTime * this.roty);
       }
     }
   }
