@@ -396,13 +396,13 @@ public class PlayerScript : MonoBehaviour
     {
         horizontalMovement = desiredMoveDirection * speed;
 
-        Vector3 rotation = Vector3.Cross(groundVector, camForwardVector);
+        Vector3 right = Vector3.Cross(groundVector, camForwardVector);
 
-        desiredMoveDirection = rotation.normalized * _facingDirection;
+        desiredMoveDirection = right.normalized * _facingDirection;
         
         if (desiredMoveDirection.magnitude > 0)
         {
-            _desiredAngle = Quaternion.LookRotation(rotation * _facingDirection, groundVector);
+            _desiredAngle = Quaternion.LookRotation(right * _facingDirection, groundVector);
         }
         if (desiredMoveDirection.magnitude > 1)
         {
@@ -458,12 +458,11 @@ public class PlayerScript : MonoBehaviour
             return;
         }
 
-        Vector3 rotation = Vector3.Cross(groundVector, camForwardVector);
-        Vector3 temp = rotation;
+        Vector3 right = Vector3.Cross(groundVector, camForwardVector);
         // The probe runs ahead in the facing direction by checkDirDistance plus this step's
         // travel, and pushes the player out of walls even without input.
-        checkSide(temp * _facingDirection * (checkDirDistance + speed * Time.deltaTime));
-        temp = temp.normalized;
+        checkSide(right * _facingDirection * (checkDirDistance + speed * Time.deltaTime));
+        Vector3 rightDir = right.normalized;
         
         
 
@@ -472,14 +471,14 @@ public class PlayerScript : MonoBehaviour
             print("LOCK");
             desiredMoveDirection = Vector3.zero;
         }
-        else if (Input.GetAxis("Horizontal") > 0 && grappleState <= GrappleStates.GRAPPLE_NONE && !checkSide(temp * (checkDirDistance + speed * Time.deltaTime)))
+        else if (Input.GetAxis("Horizontal") > 0 && grappleState <= GrappleStates.GRAPPLE_NONE && !checkSide(rightDir * (checkDirDistance + speed * Time.deltaTime)))
         {
-            desiredMoveDirection = temp;
+            desiredMoveDirection = rightDir;
             _facingDirection = 1;
         }
-        else if (Input.GetAxis("Horizontal") < 0 && grappleState <= GrappleStates.GRAPPLE_NONE && !checkSide(temp * -(checkDirDistance + speed * Time.deltaTime)))
+        else if (Input.GetAxis("Horizontal") < 0 && grappleState <= GrappleStates.GRAPPLE_NONE && !checkSide(rightDir * -(checkDirDistance + speed * Time.deltaTime)))
         {
-            desiredMoveDirection = temp * -1;
+            desiredMoveDirection = rightDir * -1;
             _facingDirection = -1;
         }
         else if (grounded)
@@ -489,7 +488,7 @@ public class PlayerScript : MonoBehaviour
 
         if (desiredMoveDirection.magnitude > 0)
         {
-            _desiredAngle = Quaternion.LookRotation(rotation*_facingDirection, groundVector);
+            _desiredAngle = Quaternion.LookRotation(right*_facingDirection, groundVector);
         }
         if (desiredMoveDirection.magnitude > 1)
         {

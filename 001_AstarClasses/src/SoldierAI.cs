@@ -627,10 +627,10 @@ public class SoldierAI : MerryGearObject
 				var nextTargetPosition = nextTargetTransform.position;
 				var myPositions = transform.position;
 				Vector3 direction = (sightedObject.transform.position - transform.position);
-				float magnitude = direction.sqrMagnitude;
+				float sqrDistance = direction.sqrMagnitude;
 				
 				//if our object is too far away to see.... then skip ittt
-				if(magnitude > sightedObjectTarget.myNoticeRange){
+				if(sqrDistance > sightedObjectTarget.myNoticeRange){
 					continue;	
 				}
 				
@@ -655,7 +655,7 @@ public class SoldierAI : MerryGearObject
 							// closestDistance holds the squared distance of the last visible
 							// target accepted, not a true minimum; a later target of equal or
 							// higher priority replaces an earlier one whatever its distance.
-							closestDistance = magnitude;				
+							closestDistance = sqrDistance;				
 						}
 					}
 				}
@@ -966,10 +966,10 @@ public class SoldierAI : MerryGearObject
 		if(currentState == AIState.Fainted || currentState == AIState.FaintAwaken || currentState == AIState.Afraid || currentState == AIState.Frozen || currentState == AIState.Thaw){return;}
 		
 		//get the offset to the sound
-		Vector3 position = ASObj.transform.position - transform.position;
-		float mag = position.sqrMagnitude;
+		Vector3 offset = ASObj.transform.position - transform.position;
+		float sqrDistance = offset.sqrMagnitude;
 		//if its within the hearing range
-		if(mag <= ASObj.soundRange){
+		if(sqrDistance <= ASObj.soundRange){
 			//if we arnt already checking this out.. and we arnt already noticing something that we dont already know what it is... so that is not sight.. and we arnt just confused after we were noticing something for a while
 			if((currentState != AIState.Investigate && currentNotice != NoticeTypes.Sound) || currentState == AIState.LookAround){
 				//start noticing

@@ -51,11 +51,11 @@ public class CharacterDamage : MonoBehaviour
     while (enumerator.MoveNext())
     {
       Transform child = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof (Transform));
-      Transform transform = src.Find(child.name);
+      Transform srcChild = src.Find(child.name);
       UnityRuntimeServices.Update(enumerator, child);
-      if (transform)
+      if (srcChild)
       {
-        CharacterDamage.CopyTransformsRecurse(transform, child);
+        CharacterDamage.CopyTransformsRecurse(srcChild, child);
         UnityRuntimeServices.Update(enumerator, child);
       }
     }
@@ -64,14 +64,14 @@ public class CharacterDamage : MonoBehaviour
   public AudioSource PlayAudioClip (AudioClip clip, Vector3 position, float volume, float max)
   {
     // Removed after clip.length seconds, when the clip has finished.
-    GameObject gameObject = new GameObject("One shot audio");
-    gameObject.transform.position = position;
-    AudioSource audioSource = (AudioSource) gameObject.AddComponent(typeof (AudioSource));
+    GameObject audioObject = new GameObject("One shot audio");
+    audioObject.transform.position = position;
+    AudioSource audioSource = (AudioSource) audioObject.AddComponent(typeof (AudioSource));
     audioSource.clip = clip;
     audioSource.volume = volume;
     audioSource.maxVolume = max;
     audioSource.Play();
-    Object.Destroy(gameObject, clip.length);
+    Object.Destroy(audioObject, clip.length);
     return audioSource;
   }
 }

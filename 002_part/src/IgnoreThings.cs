@@ -22,18 +22,18 @@ public class IgnoreThings : MonoBehaviour
 			// when Start runs are covered.
 			if (RuntimeServices.ToBool(players[index].collider))
 			{
-				object obj = GetComponentsInChildren(typeof(SphereCollider));
-				enumerator = ((IEnumerable)obj).GetEnumerator();
+				object spheres = GetComponentsInChildren(typeof(SphereCollider));
+				enumerator = ((IEnumerable)spheres).GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					object o = enumerator.Current;
+					object sphere = enumerator.Current;
 					// The Ignore Raycast layer also keeps raycasts from hitting the spheres. With
 					// several players each sphere is set again, which leaves the same result.
 					int layer = LayerMask.NameToLayer("Ignore Raycast");
-					object obj2 = RuntimeServices.GetProperty(o, "gameObject");
-					RuntimeServices.SetProperty(obj2, "layer", layer);	
+					object sphereObject = RuntimeServices.GetProperty(sphere, "gameObject");
+					RuntimeServices.SetProperty(sphereObject, "layer", layer);	
 					Physics.IgnoreCollision
-						((Collider)RuntimeServices.Coerce(o, typeof(Collider)), players[index].collider);
+						((Collider)RuntimeServices.Coerce(sphere, typeof(Collider)), players[index].collider);
 				}
 			}
 		}

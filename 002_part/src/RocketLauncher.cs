@@ -23,10 +23,10 @@ public class RocketLauncher : MonoBehaviour
     // first.
     if (!Physics.Linecast(this.transform.position, target.position, out hit) || hit.transform != target)
       return;
-    Rigidbody rigidbody = (Rigidbody) Object.Instantiate(this.projectile, this.transform.position, this.transform.rotation);
-    rigidbody.velocity = (target.transform.position - this.transform.position).normalized * this.initialSpeed;
+    Rigidbody rocket = (Rigidbody) Object.Instantiate(this.projectile, this.transform.position, this.transform.rotation);
+    rocket.velocity = (target.transform.position - this.transform.position).normalized * this.initialSpeed;
     // Stops the projectile from colliding with the shooter's root collider.
-    Physics.IgnoreCollision(rigidbody.collider, this.transform.root.collider);
+    Physics.IgnoreCollision(rocket.collider, this.transform.root.collider);
     --this.ammoCount;
     this.lastShot = Time.time;
   }
@@ -39,8 +39,8 @@ public class RocketLauncher : MonoBehaviour
     if (!Physics.Linecast(this.transform.position, target.position, out hit) || hit.transform != target)
       return;
     // Spawns at the hit point on the target. Unlike Fire_wp1, no velocity is set here.
-    Rigidbody rigidbody = (Rigidbody) Object.Instantiate(this.projectile, hit.point, this.transform.rotation);
-    Physics.IgnoreCollision(rigidbody.collider, this.transform.root.collider);
+    Rigidbody rocket = (Rigidbody) Object.Instantiate(this.projectile, hit.point, this.transform.rotation);
+    Physics.IgnoreCollision(rocket.collider, this.transform.root.collider);
     --this.ammoCount;
     this.lastShot = Time.time;
   }
