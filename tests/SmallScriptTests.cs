@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Part002Tests : SceneTest
+public class SmallScriptTests : SceneTest
 {
 	static GameObject Make(string name, Vector3 at, GameObject parent = null)
 	{
